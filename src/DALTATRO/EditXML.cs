@@ -394,8 +394,8 @@ namespace DALTATRO
 			EditXML eximl = new EditXML();
 			
 			// The action match is case-sensitive. Any value other than "Add" or "Erase" changes
-			// nothing, but the document is still saved. For a file that did not exist, this writes
-			// a file containing only the declaration.
+			// nothing, but the document is still saved. For a file that did not exist, Save finds no
+			// root element, so its message is printed and no file is written.
 			if (action == "Add")
 			{
 		    		eximl.AddDALTATROElment(XMLDoc);
