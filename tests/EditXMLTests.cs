@@ -115,10 +115,10 @@ public class EditXMLTests : IDisposable
 	public void PrintDocPrintsEachElementWithItsFirstChildValue()
 	{
 		var doc = new XmlDocument();
-		doc.LoadXml("<a><b>x</b><c><d>y</d></c></a>");
+		doc.LoadXml("<a><b>x</b><c><d>y</d></c><e/></a>");
 
 		string printed = Capture(() => new EditXML().printDOC(doc));
 
-		Assert.Equal(new[] { "a:", "b:x", "c:", "d:y", "" }, printed.Split(Environment.NewLine));
+		Assert.Equal(new[] { "a:", "b:x", "c:", "d:y", "e:", "" }, printed.Split(Environment.NewLine));
 	}
 }

@@ -347,8 +347,8 @@ namespace DALTATRO
 
 		/// <summary>
 		/// Prints one line per element as "name:value", using the value of the element's first
-		/// child node. When that first child is itself an element, its Value is null, so only the
-		/// name and the colon are printed.
+		/// child node. When that first child is itself an element, or the element has no child
+		/// nodes, only the name and the colon are printed.
 		/// </summary>
 		public void printDOC(System.Xml.XmlDocument doc)
 		{
@@ -356,7 +356,7 @@ namespace DALTATRO
 			for(int i=0;i<roots.Count;i++)
 			{
 				XmlElement e=(XmlElement)roots.Item(i);
-				System.Console.WriteLine(e.Name+":"+e.ChildNodes[0].Value);
+				System.Console.WriteLine(e.Name+":"+e.ChildNodes[0]?.Value);
 			}
 		}
 
