@@ -122,8 +122,8 @@ namespace DALTATRO
 			}
 
 			//-----------------Add New CHM File--------------
-			System.Xml.XmlNodeList chmNode = doc.SelectNodes("ICXmlSourceTree/SearchLocations/Item[@ID='131468']");
-			if (chmNode.Count <1)
+			System.Xml.XmlNodeList chmitemsList = doc.SelectNodes("ICXmlSourceTree/SearchLocations/Item[@ID='131468']");
+			if (chmitemsList.Count <1)
 			{
 					System.Xml.XmlElement chmItemElement = doc.CreateElement("Item");
 					chmItemElement.SetAttribute("DisplayNum","5");
@@ -352,10 +352,10 @@ namespace DALTATRO
 		/// </summary>
 		public void printDOC(System.Xml.XmlDocument doc)
 		{
-			XmlNodeList roots=doc.GetElementsByTagName("*");
-			for(int i=0;i<roots.Count;i++)
+			XmlNodeList elements=doc.GetElementsByTagName("*");
+			for(int i=0;i<elements.Count;i++)
 			{
-				XmlElement e=(XmlElement)roots.Item(i);
+				XmlElement e=(XmlElement)elements.Item(i);
 				System.Console.WriteLine(e.Name+":"+e.ChildNodes[0]?.Value);
 			}
 		}
@@ -391,18 +391,18 @@ namespace DALTATRO
 				XMLDoc.AppendChild(xmldecl);
 			}
 
-			EditXML eximl = new EditXML();
+			EditXML editXml = new EditXML();
 			
 			// The action match is case-sensitive. Any value other than "Add" or "Erase" changes
 			// nothing, but the document is still saved. For a file that did not exist, Save finds no
 			// root element, so its message is printed and no file is written.
 			if (action == "Add")
 			{
-		    		eximl.AddDALTATROElment(XMLDoc);
+		    		editXml.AddDALTATROElment(XMLDoc);
 			}
 			else if (action == "Erase")
 			{
-				eximl.EraseDALTATROElment(XMLDoc);
+				editXml.EraseDALTATROElment(XMLDoc);
 			}
 			reader.Close();
 			// The file is rewritten on every run that gets this far, even when no node was added
