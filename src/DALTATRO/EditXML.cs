@@ -355,7 +355,7 @@ namespace DALTATRO
 			XmlNodeList elements=doc.GetElementsByTagName("*");
 			for(int i=0;i<elements.Count;i++)
 			{
-				XmlElement e=(XmlElement)elements.Item(i);
+				XmlNode e=elements.Item(i);
 				System.Console.WriteLine(e.Name+":"+e.ChildNodes[0]?.Value);
 			}
 		}
